@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class SkyboxesProperties : MonoBehaviour
+{
+    public static SkyboxesProperties Instance {get; private set;}
+
+    public Material normalSkybox;
+    public Material survivalSkybox;
+
+    void Awake () {
+        Instance = this;
+    }
+
+    // Use this for initialization
+    void Start () {
+    }
+
+    // Update is called once per frame
+    void Update () {        
+    }
+}
