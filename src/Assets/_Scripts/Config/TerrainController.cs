@@ -182,20 +182,20 @@ public class TerrainController : MonoBehaviour {
 
         while (Vector3.Distance(personController.Person.position, LastPart.transform.position) < fieldOfView) {
             GenerateTerrainPart();
-        }
 
-        //change directions if need to swtich between curved and straight paths
-        if ((curve && (partsGenerated >= lastCurveSwitched + curveParts))
-            || (!curve && (partsGenerated >= lastCurveSwitched + straightParts))) {
-            curve = !curve;
-            lastCurveSwitched = partsGenerated;
+            //change directions if need to swtich between curved and straight paths
+            if ((curve && (partsGenerated >= lastCurveSwitched + curveParts))
+                || (!curve && (partsGenerated >= lastCurveSwitched + straightParts))) {
+                curve = !curve;
+                lastCurveSwitched = partsGenerated;
+            }
         }
     }
 
     //generating terrain part
     private void GenerateTerrainPart() {
         TerrainPart partForGeneration;
-        if (curve) {
+        if (curve && !straight) {
             partForGeneration = TerrainForwardCurve;
         } else {
             partForGeneration = TerrainForwardStraight;
