@@ -11,6 +11,7 @@ Scenes.MainScene();
 for (float end = Time.time + 5f; Time.time < end; ) {
     Engine.Frame(Scenes.FrameStep);
 }
+Console.WriteLine("Pressing L (StatsController logs the highest score, then the score):");
 Engine.Press(KeyCode.L);
 Engine.Frame(Scenes.FrameStep);
 

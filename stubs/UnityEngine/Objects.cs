@@ -8,8 +8,6 @@ using System.Reflection;
 
 namespace UnityEngine {
     public class Object {
-        public string name;
-
         //copies the object with its components' field values and its children, as Unity does
         public static GameObject Instantiate(GameObject original) {
             GameObject copy = original.Copy(null);
@@ -20,6 +18,7 @@ namespace UnityEngine {
     }
 
     public class GameObject : Object {
+        public string name;
         internal readonly List<Component> components = new List<Component>();
 
         public Transform transform { get; private set; }

@@ -64,7 +64,6 @@ public class AnimatedSprite : MonoBehaviour {
 		
 		int currentCell = Mathf.FloorToInt((Time.time - animationStartTime) * (float)data.fps);
 		currentCell = (currentCell + data.totalCells) % data.totalCells;
-		if (reversed) currentCell = data.totalCells - currentCell - 1;     
         
 		if (currentCell == 0 && stopAnimation) {
 			animate = false;
@@ -72,6 +71,7 @@ public class AnimatedSprite : MonoBehaviour {
 			if (hideAfterStop) GetComponent<Renderer>().enabled = false; 				
 			return;
 		}
+		if (reversed) currentCell = data.totalCells - currentCell - 1;     
 
 		SetAnimationSprite(currentCell);
 
