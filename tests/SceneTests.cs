@@ -70,6 +70,9 @@ public class SceneTests : EngineTests {
         Scenes.MainScene();
         Engine.Frame(Scenes.FrameStep);
         int last = Road()[Road().Count - 1].IndexNumber;
+        //the camera looks ahead, over the person's part
+        Assert.False(Road()[0].IsVisible);
+        Assert.True(Road()[5].IsVisible);
 
         Run(3f);
         List<TerrainPart> road = Road();
@@ -79,11 +82,11 @@ public class SceneTests : EngineTests {
         Assert.Contains(current, road);
         Assert.True(road[0] == current || road[0].IsVisible
             || Tools.Distance2D(road[0].transform.position, SpeedProperties.Instance.PersonTransform.position) <= 20f);
-        //parts in the pool hold no obstacles, parts on the road one each
+        //parts in the pool hold no obstacles, parts on the road one and their two buildings
         foreach (Transform pooled in ObjectsPool.Instance.transform) {
             Assert.DoesNotContain(pooled.Cast<Transform>(), IsObstacle);
         }
-        Assert.All(road, part => Assert.Single(part.transform.Cast<Transform>(), IsObstacle));
+        Assert.All(road, part => Assert.Equal(3, part.transform.Cast<Transform>().Count()));
     }
 
     [Fact]
