@@ -67,9 +67,8 @@ namespace UnityEngine {
             component.gameObject = this;
             components.Add(component);
             Engine.components.Add(component);
-            BoxCollider box = component as BoxCollider;
-            MeshFilter filter = GetComponent<MeshFilter>();
-            if (box != null && filter != null) {
+            //a box collider takes the bounds of the object's mesh
+            if (component is BoxCollider box && GetComponent<MeshFilter>() is MeshFilter filter) {
                 box.center = filter.mesh.bounds.center;
                 box.size = filter.mesh.bounds.size;
             }
