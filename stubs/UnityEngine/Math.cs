@@ -96,6 +96,8 @@ namespace UnityEngine {
     }
 
     public static class Mathf {
+        public const float Deg2Rad = (float)Math.PI / 180f;
+
         public static float Sin(float f) { return (float)Math.Sin(f); }
         public static float Cos(float f) { return (float)Math.Cos(f); }
         public static float Tan(float f) { return (float)Math.Tan(f); }

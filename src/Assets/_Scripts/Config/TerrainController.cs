@@ -130,7 +130,7 @@ public class TerrainController : MonoBehaviour {
 
         w = roadWidth;
         h = RoadPartHalfLenght;
-        b = 0.017453292f * (90 - angle);
+        b = Mathf.Deg2Rad * (90 - angle);
 
         n = h - w / (2f * Mathf.Tan(b));
         m = 2f * h - n;
@@ -204,7 +204,7 @@ public class TerrainController : MonoBehaviour {
         if (LastPart == null) {
             GenerateTerrainPart(partForGeneration, new Vector3(0f, 0f, 0f), new Vector3(0f, 0f, 0f));
         } else {
-            float delta = 0.017453292f * (90 - (LastPart.curvature + partForGeneration.curvature));
+            float delta = Mathf.Deg2Rad * (90 - (LastPart.curvature + partForGeneration.curvature));
 
             float a = (LastPart.m + LastPart.n) / 2f;
             float b = (partForGeneration.m + partForGeneration.n) / 2f;
