@@ -62,7 +62,7 @@ public class AnimatedSprite : MonoBehaviour {
 	private void UpdateAnimation() {
 		if (!animate) return;
 		
-		int currentCell = Mathf.FloorToInt((Time.time - animationStartTime) * (float)data.fps);
+		int currentCell = Mathf.FloorToInt((Time.time - animationStartTime) * data.fps);
 		currentCell = (currentCell + data.totalCells) % data.totalCells;
         
 		if (currentCell == 0 && stopAnimation) {
