@@ -3,12 +3,6 @@ using System.Collections;
 
 public class Splashscreen : MonoBehaviour {
 
-    public Splashscreen()
-    {
-    }
-
-
-
 	// Use this for initialization
 	void Start () {		
 	
